@@ -1,0 +1,9 @@
+namespace Telravio.Simulator.Update.Common.Dtos
+{
+    public enum PowerStatusEnum
+    {
+        Disconnected,
+        Connected,
+        Unknown
+    }
+}

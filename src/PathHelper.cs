@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+
+namespace Telravio.Simulator.Update.Common
+{
+	public static class PathHelper
+	{
+		public static bool IsValid(string path)
+		{
+			bool result;
+			try
+			{
+				int num = path.IndexOfAny(Path.GetInvalidPathChars());
+				if (num >= 0)
+				{
+					result = false;
+				}
+				else if (Path.GetFileName(path)?.IndexOf('.') == 0)
+				{
+					result = false;
+				}
+				else if (path.Length > 259 && Path.DirectorySeparatorChar == '\\')
+				{
+					result = false;
+				}
+				else
+				{
+					result = true;
+				}
+			}
+			catch
+			{
+				result = false;
+			}
+			return result;
+		}
+	}
+}

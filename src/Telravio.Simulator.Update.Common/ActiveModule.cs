@@ -1,0 +1,14 @@
+namespace UpdateServiceCommonLibrary
+{
+	public enum ActiveModule
+	{
+		NotSet,
+		Baseboard,
+		DrugEvent,
+		ValveControl,
+		Headboard,
+		LegBoard,
+		CompressorBoard,
+		PulseBoard
+	}
+}

@@ -1,0 +1,8 @@
+namespace Telravio.Simulator.Update.Common
+{
+	public enum OSTypeEnum
+	{
+		Unknown,
+		Win10
+	}
+}
