@@ -124,7 +124,7 @@ namespace Telravio.Simulator.Update.Common
 
 		private static Telravio.Common.Logger.Models.Configuration GetLoggerConfiguration()
 		{
-			System.Collections.Specialized.NameValueCollection appSettings = ConfigurationManager.AppSettings;
+			System.Collections.Specialized.NameValueCollection appSettings = new System.Collections.Specialized.NameValueCollection(ConfigurationManager.AppSettings);
 			appSettings["Logger:LogLocation"] = new ConfigStore(null, null).Build<IBaseFolders>().LogFolder;
 			return new Telravio.Common.Logger.Models.Configuration(appSettings);
 		}
