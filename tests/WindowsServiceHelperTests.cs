@@ -46,12 +46,18 @@ public class WindowsServiceHelperTests
         File.Copy("/bin/sh", shell);
         File.WriteAllText(Path.Combine(services, "StubbornService"), shell + " -c \"trap '' TERM; while :; do sleep 1; done\"");
         WindowsServiceHelper.StartService("StubbornService");
-        int firstId = Process.GetProcessesByName("stubborn-svc").Single().Id;
+        try
+        {
+            int firstId = Process.GetProcessesByName("stubborn-svc").Single().Id;
 
-        WindowsServiceHelper.RestartService("StubbornService", "stubborn-svc");
+            WindowsServiceHelper.RestartService("StubbornService", "stubborn-svc");
 
-        Assert.Equal(ServiceControllerStatus.Running, StatusOf("StubbornService"));
-        Assert.NotEqual(firstId, Process.GetProcessesByName("stubborn-svc").Single().Id);
-        WindowsServiceHelper.KillProcess("stubborn-svc");
+            Assert.Equal(ServiceControllerStatus.Running, StatusOf("StubbornService"));
+            Assert.NotEqual(firstId, Process.GetProcessesByName("stubborn-svc").Single().Id);
+        }
+        finally
+        {
+            Array.ForEach(Process.GetProcessesByName("stubborn-svc"), process => process.Kill());
+        }
     }
 }
