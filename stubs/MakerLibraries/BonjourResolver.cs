@@ -43,8 +43,12 @@ namespace MDNSServices
         public Dictionary<string, MDNSServiceItem> GetServiceList()
         {
             var services = new Dictionary<string, MDNSServiceItem>();
+            if (!browsing)
+            {
+                return services;
+            }
             string folder = Environment.GetEnvironmentVariable("MDNS_REGISTRATIONS") ?? Path.Combine(Path.GetTempPath(), "mdns-registrations");
-            foreach (string serviceType in browsing ? serviceTypes : new List<string>())
+            foreach (string serviceType in serviceTypes)
             {
                 string typeFolder = Path.Combine(folder, serviceType);
                 if (!Directory.Exists(typeFolder))

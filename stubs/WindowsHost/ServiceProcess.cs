@@ -30,6 +30,8 @@ namespace System.ServiceProcess
 
         public string ServiceName => Path.GetFileName(registration);
 
+        private string PidFile => registration + ".pid";
+
         public ServiceControllerStatus Status => ServiceProcessId() == null ? ServiceControllerStatus.Stopped : ServiceControllerStatus.Running;
 
         public static ServiceController[] GetServices()
@@ -47,7 +49,7 @@ namespace System.ServiceProcess
             string[] commandLine = File.ReadAllText(registration).Trim().Split(new[] { ' ' }, 2);
             using (Process process = Process.Start(new ProcessStartInfo(commandLine[0], commandLine.Length > 1 ? commandLine[1] : "") { UseShellExecute = false }))
             {
-                File.WriteAllText(registration + ".pid", process.Id.ToString());
+                File.WriteAllText(PidFile, process.Id.ToString());
             }
         }
 
@@ -75,14 +77,13 @@ namespace System.ServiceProcess
 
         private int? ServiceProcessId()
         {
-            string pidFile = registration + ".pid";
-            if (!File.Exists(pidFile))
+            if (!File.Exists(PidFile))
             {
                 return null;
             }
             try
             {
-                using (Process process = Process.GetProcessById(int.Parse(File.ReadAllText(pidFile))))
+                using (Process process = Process.GetProcessById(int.Parse(File.ReadAllText(PidFile))))
                 {
                     return process.HasExited ? (int?)null : process.Id;
                 }
