@@ -26,6 +26,10 @@ namespace Telravio.Simulator.Update.Common
 			{
 				throw new ArgumentException("Password contains illegal character '^', please use a different password");
 			}
+			if (unsafePassword.IndexOfAny(new char[] { '&', '<', '>' }) >= 0)
+			{
+				throw new ArgumentException("Password contains an illegal character ('&', '<' or '>'), please use a different password");
+			}
 			if (unsafePassword.Contains("\""))
 			{
 				unsafePassword = unsafePassword.Replace("\"", "\\\"");

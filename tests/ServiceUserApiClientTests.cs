@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Threading.Tasks;
 using Telravio.Simulator.Update.Common.Services.ServiceUserApiClient;
 using Xunit;
@@ -13,6 +14,7 @@ public class ServiceUserApiClientTests
     public async Task ServiceUserIsCreatedDisabledAndGivenANewPassword()
     {
         var client = new ServiceUserApiClient(Environment.GetEnvironmentVariable("MANIKIN_NAME"), Address);
+        Assert.Null(ServicePointManager.ServerCertificateValidationCallback);
 
         Assert.False(await client.GetServiceUserExistenceAsync());
         Assert.True(await client.CreateServiceUserAsync("Secret#123"));

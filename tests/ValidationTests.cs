@@ -25,6 +25,7 @@ public class ValidationTests
     [InlineData("Sec ret")]
     [InlineData("Sec|ret")]
     [InlineData("Sec^ret")]
+    [InlineData("Sec&ret")]
     public void PasswordUnsafeForTheCommandLineIsRefused(string password)
     {
         Assert.ThrowsAny<ArgumentException>(() => StringValidatorHelperStatic.ValidatePasswordSafeFromOSInjectionOrThrowStatic(password));

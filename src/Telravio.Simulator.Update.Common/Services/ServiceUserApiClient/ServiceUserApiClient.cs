@@ -19,12 +19,15 @@ namespace Telravio.Simulator.Update.Common.Services.ServiceUserApiClient
 			{
 				throw new ArgumentNullException(manikinName + " or ipAddress was null / empty");
 			}
-			ServicePointManager.ServerCertificateValidationCallback = delegate(object obj, X509Certificate certificate, X509Chain chain, SslPolicyErrors err)
+			HttpClientHandler handler = new HttpClientHandler
 			{
-				return true;
+				ServerCertificateCustomValidationCallback = delegate(HttpRequestMessage message, X509Certificate2 certificate, X509Chain chain, SslPolicyErrors err)
+				{
+					return true;
+				}
 			};
 			string str = Convert.ToBase64String(Encoding.ASCII.GetBytes("lsuc:" + manikinName));
-			this.httpClient = new HttpClient
+			this.httpClient = new HttpClient(handler)
 			{
 				BaseAddress = new Uri("https://" + ipAddress + "/api/"),
 				DefaultRequestHeaders = 
