@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Pipes;
 using System.Management;
 using System.Net;
 using System.Reflection;
@@ -13,7 +12,7 @@ namespace Telravio.Simulator.Update.Common
 {
 	public class PhysicalAccessManager
 	{
-		private TimeSpan verficationTimespan = new TimeSpan(0, 1, 0);
+		private TimeSpan verificationTimespan = new TimeSpan(0, 1, 0);
 
 		private const int PHYS_CHECK_TIMEOUT_SECONDS = 5;
 
@@ -39,15 +38,14 @@ namespace Telravio.Simulator.Update.Common
 		{
 			get
 			{
-				string text = Environment.GetEnvironmentVariable("RI_APP_PATH", EnvironmentVariableTarget.Machine);
-				if (!string.IsNullOrEmpty(text))
+				string riAppPath = Environment.GetEnvironmentVariable("RI_APP_PATH", EnvironmentVariableTarget.Machine);
+				if (!string.IsNullOrEmpty(riAppPath))
 				{
-					return Path.Combine(text, "RiAppInterprocess.json");
+					return Path.Combine(riAppPath, "RiAppInterprocess.json");
 				}
-				string path = Assembly.GetExecutingAssembly().Location;
-				string text2 = Path.Combine(Path.GetDirectoryName(path), "..\\ServerApplication\\ri\\RiAppInterprocess.json");
-				Log.Warning("RI_APP_PATH was not found! using fallback value: " + text2);
-				return text2;
+				string fallbackPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..\\ServerApplication\\ri\\RiAppInterprocess.json");
+				Log.Warning("RI_APP_PATH was not found! using fallback value: " + fallbackPath);
+				return fallbackPath;
 			}
 		}
 
@@ -65,27 +63,25 @@ namespace Telravio.Simulator.Update.Common
 
 		public bool IsVerified()
 		{
-			return !this.simulationRunning && DateTime.Now - this.lastPhysicalCheckReceived < this.verficationTimespan;
+			return !this.simulationRunning && DateTime.Now - this.lastPhysicalCheckReceived < this.verificationTimespan;
 		}
 
-		private static ValueTuple<bool, bool> GetMDNSState(BonjourResolver resolver)
+		private static (bool, bool) GetMDNSState(BonjourResolver resolver)
 		{
-			Dictionary<string, MDNSServiceItem> serviceList = resolver.GetServiceList();
-			bool item = false;
-			bool item2 = false;
-			foreach (KeyValuePair<string, MDNSServiceItem> keyValuePair in serviceList)
+			bool mdnsFound = false;
+			bool simulationRunning = false;
+			foreach (KeyValuePair<string, MDNSServiceItem> service in resolver.GetServiceList())
 			{
-				if (keyValuePair.Value.HostNameWithoutDomain.StartsWith(Dns.GetHostName(), StringComparison.InvariantCultureIgnoreCase))
+				if (service.Value.HostNameWithoutDomain.StartsWith(Dns.GetHostName(), StringComparison.InvariantCultureIgnoreCase))
 				{
-					item = true;
-					string text;
-					if (keyValuePair.Value.TxtDictionary.TryGetValue("cid", out text))
+					mdnsFound = true;
+					if (service.Value.TxtDictionary.TryGetValue(MDNS_MASTER_ID_TAG, out string masterId))
 					{
-						item2 = !string.IsNullOrEmpty(text);
+						simulationRunning = !string.IsNullOrEmpty(masterId);
 					}
 				}
 			}
-			return new ValueTuple<bool, bool>(item, item2);
+			return (mdnsFound, simulationRunning);
 		}
 
 		private static bool GetPhysicalCheckFromUSBStick()
@@ -110,7 +106,7 @@ namespace Telravio.Simulator.Update.Common
 			}
 			try
 			{
-				if ((DateTime.Now - DateTime.Parse(JsonConvert.DeserializeObject<RiStatus>(File.ReadAllText(PhysicalAccessManager.RI_APP_INTERPROCESS_FILE)).PhysicalCheckTimestamp)).TotalSeconds < 5.0)
+				if ((DateTime.Now - DateTime.Parse(JsonConvert.DeserializeObject<RiStatus>(File.ReadAllText(PhysicalAccessManager.RI_APP_INTERPROCESS_FILE)).PhysicalCheckTimestamp)).TotalSeconds < PHYS_CHECK_TIMEOUT_SECONDS)
 				{
 					return true;
 				}
@@ -126,7 +122,6 @@ namespace Telravio.Simulator.Update.Common
 		{
 			Log.Info("PhysicalAccessManager: Starting physical check worker");
 			BonjourResolver bonjourResolver = null;
-			NamedPipeClientStream namedPipeClientStream = null;
 			this.workerThreadStartTime = DateTime.Now;
 			try
 			{
@@ -135,35 +130,23 @@ namespace Telravio.Simulator.Update.Common
 					"_simse._tcp"
 				});
 				bonjourResolver.Connect();
-				bool newPhysicalCheck;
-				bool newMdns;
-				bool newSimulationRunning;
-				TimeSpan timeSpan;
 				do
 				{
-					newPhysicalCheck = (PhysicalAccessManager.GetPhysicalCheckFromBaseboard() || PhysicalAccessManager.GetPhysicalCheckFromUSBStick());
-					this.UpdatePhysicalCheck(newPhysicalCheck);
-					ValueTuple<bool, bool> mdnsstate = PhysicalAccessManager.GetMDNSState(bonjourResolver);
-					newMdns = mdnsstate.Item1;
-					newSimulationRunning = mdnsstate.Item2;
+					this.UpdatePhysicalCheck(PhysicalAccessManager.GetPhysicalCheckFromBaseboard() || PhysicalAccessManager.GetPhysicalCheckFromUSBStick());
+					(bool newMdns, bool newSimulationRunning) = PhysicalAccessManager.GetMDNSState(bonjourResolver);
 					this.UpdateMdnsCheck(newMdns, newSimulationRunning);
-					Thread.Sleep(1000);
-					timeSpan = DateTime.Now - this.workerThreadStartTime;
+					Thread.Sleep(POLLING_INTERVAL_MS);
 				}
-				while (timeSpan.TotalSeconds < 14.0);
+				while ((DateTime.Now - this.workerThreadStartTime).TotalSeconds < WORKER_TIMEOUT_SECONDS);
 			}
 			catch (Exception ex)
 			{
-				Log.Info(string.Format("{0}: Error in worker thread of {1}: {2}", "PhysicalAccessManager", "PhysicalAccessManager", ex));
+				Log.Info($"{nameof(PhysicalAccessManager)}: Error in worker thread of {nameof(PhysicalAccessManager)}: {ex}");
 			}
 			this.workerThread = null;
 			if (bonjourResolver != null)
 			{
 				bonjourResolver.Disconnect();
-			}
-			if (namedPipeClientStream != null)
-			{
-				namedPipeClientStream.Close();
 			}
 			Log.Info("PhysicalAccessManager: Physical check worker stopped");
 		}
@@ -212,7 +195,7 @@ namespace Telravio.Simulator.Update.Common
 			}
 			if (this.workerThread == null)
 			{
-				this.workerThread = new Thread(new ParameterizedThreadStart(this.Worker));
+				this.workerThread = new Thread(this.Worker);
 				this.workerThread.Start();
 			}
 			return this.IsVerified();
@@ -226,8 +209,8 @@ namespace Telravio.Simulator.Update.Common
 				{
 					foreach (ManagementBaseObject managementBaseObject in managementObjectCollection)
 					{
-						string text = managementBaseObject["Manufacturer"].ToString().ToLower();
-						if ((text == "microsoft corporation" && managementBaseObject["Model"].ToString().ToLowerInvariant().Contains("virtual")) || (text.Contains("vmware") || managementBaseObject["Model"].ToString().ToLowerInvariant() == "virtualbox"))
+						string manufacturer = managementBaseObject["Manufacturer"].ToString().ToLower();
+						if ((manufacturer == "microsoft corporation" && managementBaseObject["Model"].ToString().ToLowerInvariant().Contains("virtual")) || (manufacturer.Contains("vmware") || managementBaseObject["Model"].ToString().ToLowerInvariant() == "virtualbox"))
 						{
 							return true;
 						}
@@ -235,10 +218,6 @@ namespace Telravio.Simulator.Update.Common
 				}
 			}
 			return false;
-		}
-
-		public PhysicalAccessManager()
-		{
 		}
 	}
 }
