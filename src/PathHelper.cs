@@ -10,8 +10,7 @@ namespace Telravio.Simulator.Update.Common
 			bool result;
 			try
 			{
-				int num = path.IndexOfAny(Path.GetInvalidPathChars());
-				if (num >= 0)
+				if (path.IndexOfAny(Path.GetInvalidPathChars()) >= 0)
 				{
 					result = false;
 				}

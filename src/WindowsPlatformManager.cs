@@ -8,8 +8,8 @@ namespace Telravio.Simulator.Update.Common
 	{
 		public static bool IsWindows10()
 		{
-			string text = (string)RegistryAccessor.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion", false).GetValue("ProductName", null);
-			return text.Contains("10");
+			string productName = (string)RegistryAccessor.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion", false).GetValue("ProductName", null);
+			return productName.Contains("10");
 		}
 
 		public static OSTypeEnum GetMainOSTypeStatic()
@@ -37,38 +37,38 @@ namespace Telravio.Simulator.Update.Common
 			{
 				return;
 			}
-			foreach (string text in Directory.GetDirectories(baseDir))
+			foreach (string directory in Directory.GetDirectories(baseDir))
 			{
-				bool flag = true;
-				foreach (string text2 in excludes)
+				bool deleteDirectory = true;
+				foreach (string exclude in excludes)
 				{
-					if (text.ToLowerInvariant().Contains(text2.ToLowerInvariant()))
+					if (directory.ToLowerInvariant().Contains(exclude.ToLowerInvariant()))
 					{
-						flag = false;
+						deleteDirectory = false;
 						break;
 					}
 				}
-				if (flag)
+				if (deleteDirectory)
 				{
-					WindowsPlatformManager.RecursiveDelete(text, excludes, true);
+					WindowsPlatformManager.RecursiveDelete(directory, excludes, true);
 				}
 			}
-			foreach (string text3 in Directory.GetFiles(baseDir))
+			foreach (string file in Directory.GetFiles(baseDir))
 			{
 				try
 				{
-					bool flag2 = true;
-					foreach (string text4 in excludes)
+					bool deleteFile = true;
+					foreach (string exclude in excludes)
 					{
-						if (text3.ToLowerInvariant().Contains(text4.ToLowerInvariant()))
+						if (file.ToLowerInvariant().Contains(exclude.ToLowerInvariant()))
 						{
-							flag2 = false;
+							deleteFile = false;
 							break;
 						}
 					}
-					if (flag2)
+					if (deleteFile)
 					{
-						File.Delete(text3);
+						File.Delete(file);
 					}
 				}
 				catch

@@ -29,16 +29,16 @@ namespace Telravio.Simulator.Update.Common.Dtos
 
         private bool GotDownloads(WindowsUpdateItem item)
         {
-            bool t = false;
+            bool gotDownloads = false;
 
-            t |= item.downloads.Count > 0;
+            gotDownloads |= item.downloads.Count > 0;
 
             foreach (WindowsUpdateItem bundle in item.bundles)
             {
-                t |= GotDownloads(bundle);
+                gotDownloads |= GotDownloads(bundle);
             }
 
-            return t;
+            return gotDownloads;
         }
     }
 }
