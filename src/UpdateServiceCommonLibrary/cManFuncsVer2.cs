@@ -14,7 +14,7 @@ namespace UpdateServiceCommonLibrary
 
 		public ushort Len()
 		{
-			return 6;
+			return len;
 		}
 
 		public byte[] Serialize()
@@ -32,7 +32,7 @@ namespace UpdateServiceCommonLibrary
 
 		public cManFuncsVer2 DeSerialize(byte[] data)
 		{
-			if (data.Length == 6)
+			if (data.Length == len)
 			{
 				this.gender = BitConverter.ToInt16(data, 0);
 				this.ageYear = BitConverter.ToInt16(data, 2);
