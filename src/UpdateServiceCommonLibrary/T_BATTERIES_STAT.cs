@@ -57,15 +57,13 @@ namespace UpdateServiceCommonLibrary
 
 		public override string ToString()
 		{
-			return string.Format("T_BATTERIES_STAT({0},{1},{2},{3},{4},{5})", new object[]
-			{
+			return string.Format("T_BATTERIES_STAT({0},{1},{2},{3},{4},{5})",
 				this.Batt1ConnStat,
 				this.Batt2ConnStat,
 				this.Batt1TimeToEmpty,
 				this.Batt2TimeToEmpty,
 				this.Batt1RelativeChargeState,
-				this.Batt2RelativeChargeState
-			});
+				this.Batt2RelativeChargeState);
 		}
 
 		public static T_BATTERIES_STAT FromData(byte[] data)
@@ -76,11 +74,11 @@ namespace UpdateServiceCommonLibrary
 				return result;
 			}
 			result.Batt1ConnStat = data[0];
-			result.Batt1RelativeChargeState = Convert.ToUInt64((int)data[1] << 8) + (ulong)data[2];
-			result.Batt1TimeToEmpty = Convert.ToUInt64((int)data[3] << 8) + (ulong)data[4];
+			result.Batt1RelativeChargeState = Convert.ToUInt64(data[1] << 8) + data[2];
+			result.Batt1TimeToEmpty = Convert.ToUInt64(data[3] << 8) + data[4];
 			result.Batt2ConnStat = data[5];
-			result.Batt2RelativeChargeState = Convert.ToUInt64((int)data[6] << 8) + (ulong)data[7];
-			result.Batt2TimeToEmpty = Convert.ToUInt64((int)data[8] << 8) + (ulong)data[9];
+			result.Batt2RelativeChargeState = Convert.ToUInt64(data[6] << 8) + data[7];
+			result.Batt2TimeToEmpty = Convert.ToUInt64(data[8] << 8) + data[9];
 			return result;
 		}
 
@@ -91,24 +89,21 @@ namespace UpdateServiceCommonLibrary
 			{
 				return result;
 			}
-			if (!data.StartsWith("T_BATTERIES_STAT"))
+			if (!data.StartsWith(Prefix))
 			{
 				return result;
 			}
-			string[] array = data.Substring("T_BATTERIES_STAT".Length + 1, data.Length - ("T_BATTERIES_STAT".Length + 1) - 1).Split(new char[]
-			{
-				','
-			});
-			if (array.Length != 6)
+			string[] values = data.Substring(Prefix.Length + 1, data.Length - (Prefix.Length + 1) - 1).Split(',');
+			if (values.Length != 6)
 			{
 				return result;
 			}
-			result.Batt1ConnStat = byte.Parse(array[0]);
-			result.Batt2ConnStat = byte.Parse(array[1]);
-			result.Batt1TimeToEmpty = ulong.Parse(array[2]);
-			result.Batt2TimeToEmpty = ulong.Parse(array[3]);
-			result.Batt1RelativeChargeState = ulong.Parse(array[4]);
-			result.Batt2RelativeChargeState = ulong.Parse(array[5]);
+			result.Batt1ConnStat = byte.Parse(values[0]);
+			result.Batt2ConnStat = byte.Parse(values[1]);
+			result.Batt1TimeToEmpty = ulong.Parse(values[2]);
+			result.Batt2TimeToEmpty = ulong.Parse(values[3]);
+			result.Batt1RelativeChargeState = ulong.Parse(values[4]);
+			result.Batt2RelativeChargeState = ulong.Parse(values[5]);
 			return result;
 		}
 
