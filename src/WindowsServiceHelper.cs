@@ -10,7 +10,7 @@ namespace Telravio.Simulator.Update.Common
 	{
 		private const int TimeoutMilliseconds = 10000;
 
-		private static readonly TimeSpan ServiceOperationTimeout = TimeSpan.FromMilliseconds((double)TimeoutMilliseconds);
+		private static readonly TimeSpan ServiceOperationTimeout = TimeSpan.FromMilliseconds(TimeoutMilliseconds);
 
 		public static void RestartService(string serviceName, string processName = "")
 		{
@@ -103,8 +103,8 @@ namespace Telravio.Simulator.Update.Common
 				}
 
 				var proc = processes[0];
-				var killCommand = string.Format($"taskkill /PID {proc.Id} /F");
-				Log.Info($"Command to kill the process: " + killCommand);
+				var killCommand = $"taskkill /PID {proc.Id} /F";
+				Log.Info("Command to kill the process: " + killCommand);
 
 				// Start the process and wait for it to exit
 				var startInfo = new ProcessStartInfo("cmd.exe", "/c " + killCommand)
