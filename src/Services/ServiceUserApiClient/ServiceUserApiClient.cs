@@ -2,8 +2,6 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Net.Security;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -21,18 +19,15 @@ namespace Telravio.Simulator.Update.Common.Services.ServiceUserApiClient
 			}
 			HttpClientHandler handler = new HttpClientHandler
 			{
-				ServerCertificateCustomValidationCallback = delegate(HttpRequestMessage message, X509Certificate2 certificate, X509Chain chain, SslPolicyErrors err)
-				{
-					return true;
-				}
+				ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) => true
 			};
-			string str = Convert.ToBase64String(Encoding.ASCII.GetBytes("lsuc:" + manikinName));
+			string credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes("lsuc:" + manikinName));
 			this.httpClient = new HttpClient(handler)
 			{
 				BaseAddress = new Uri("https://" + ipAddress + "/api/"),
 				DefaultRequestHeaders = 
 				{
-					Authorization = new AuthenticationHeaderValue("Basic", str)
+					Authorization = new AuthenticationHeaderValue("Basic", credentials)
 				}
 			};
 		}
@@ -50,7 +45,7 @@ namespace Telravio.Simulator.Update.Common.Services.ServiceUserApiClient
 				HttpResponseMessage response = await this.httpClient.SendAsync(request);
 				if (response.IsSuccessStatusCode)
 				{
-					return new bool?(bool.Parse(await response.Content.ReadAsStringAsync()));
+					return bool.Parse(await response.Content.ReadAsStringAsync());
 				}
 				Log.Error("Could not determine service user existence on manikin");
 			}
@@ -58,7 +53,7 @@ namespace Telravio.Simulator.Update.Common.Services.ServiceUserApiClient
 			{
 				Log.Error(ex, "Unhandled exception in GetServiceUserExistenceAsync");
 			}
-			return default(bool?);
+			return null;
 		}
 
 		public async Task<bool> CreateServiceUserAsync(string password)
@@ -92,7 +87,7 @@ namespace Telravio.Simulator.Update.Common.Services.ServiceUserApiClient
 				string responseContent = await response.Content.ReadAsStringAsync();
 				if (response.IsSuccessStatusCode)
 				{
-					return new bool?(bool.Parse(responseContent));
+					return bool.Parse(responseContent);
 				}
 				Log.Error(responseContent);
 			}
@@ -100,7 +95,7 @@ namespace Telravio.Simulator.Update.Common.Services.ServiceUserApiClient
 			{
 				Log.Error(ex, "Unhandled exception in GetServiceUserStatusAsync");
 			}
-			return default(bool?);
+			return null;
 		}
 
 		public async Task<bool?> SetServiceUserStatusAsync(bool status)
@@ -114,13 +109,13 @@ namespace Telravio.Simulator.Update.Common.Services.ServiceUserApiClient
 				{
 					Log.Error(await response.Content.ReadAsStringAsync());
 				}
-				return new bool?(response.IsSuccessStatusCode);
+				return response.IsSuccessStatusCode;
 			}
 			catch (Exception ex)
 			{
 				Log.Error(ex, "Unhandled exception in GetServiceUserStatusAsync");
 			}
-			return default(bool?);
+			return null;
 		}
 
 		public async Task<bool> ChangeUserServicePasswordAsync(string newPassword)
