@@ -89,7 +89,7 @@ namespace Telravio.Simulator.Update.Common
 			}
 			catch (Exception ex)
 			{
-				SelfLog.WriteLine(string.Format("Failed to write to log. Original Message: {0}, Args: {1}. Logger Error: {2}", format, args, ex.Message), null);
+				SelfLog.WriteLine(string.Format("Failed to write to log. Original Message: {0}, Args: {1}. Logger Error: {2}", format, args, ex.Message));
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace Telravio.Simulator.Update.Common
 			}
 			catch (Exception ex)
 			{
-				SelfLog.WriteLine("Failed to write to log. Original Message: " + message + ". Logger Error: " + ex.Message, null);
+				SelfLog.WriteLine("Failed to write to log. Original Message: " + message + ". Logger Error: " + ex.Message);
 			}
 		}
 
